@@ -134,37 +134,6 @@ namespace Ixlelin.UserPanel
                 }
             }
 
-            // ITEM_NO
-            if (!Util.IsNullOrEmpty(_Entity.ITEM_NO))
-            {
-                objRetrieveEntity = new CriteriaRetrieve(typeof(PARTBLMEntity));
-                objRetrieveEntity.Top = 1;
-
-                objCondition = objRetrieveEntity.NewCondition();
-                objCondition.Equals("ITEM_NO", _Entity.ITEM_NO);
-
-                _DataPermission.TABLE_NAME = "PARTBLM";
-                _DataPermission.AccessCondition(objCondition);
-                objEntityContainer = Trans.RetrieveEntitys(objRetrieveEntity);
-
-                if (objEntityContainer.Count == 0)
-                {
-                    _Entity.Exceptions.Add(new LogisticException("ITEM_NO", "DataNotFd", _Entity.ITEM_NO));
-                }
-                else
-                {
-                    PARTBLMEntity ObjPARTBLMEntity = (PARTBLMEntity)objEntityContainer[0];
-                    if (ObjPARTBLMEntity.Verified)
-                    {
-                        _Entity.ITEM_NO = ObjPARTBLMEntity.ITEM_NO;
-                    }
-                    else
-                    {
-                        _Entity.Exceptions.Add(new LogisticException("ITEM_NO", "DataNotFd", _Entity.ITEM_NO));
-                    }
-                }
-            }
-
             return _Entity;
         }
         //=========================================================================
@@ -559,6 +528,7 @@ namespace Ixlelin.UserPanel
                 objPSCDTLMEntity.ITEM_NO = _Entity.ITEM_NO;
                 objPSCDTLMEntity.UOM_CODE = _Entity.UOM_CODE;
                 objPSCDTLMEntity.TAG_QTY = _Entity.TAG_QTY;
+                objPSCDTLMEntity.DIFF_QTY = _Entity.DIFF_QTY;
                 objPSCDTLMEntity.REFX_NO = _Entity.REFX_NO;
                 objPSCDTLMEntity.SERIAL_NO = SERIAL_NO;
 
@@ -667,6 +637,7 @@ namespace Ixlelin.UserPanel
                     objPSCDTLMEntity.ITEM_NO = _Entity.ITEM_NO;
                     objPSCDTLMEntity.UOM_CODE = _Entity.UOM_CODE;
                     objPSCDTLMEntity.TAG_QTY = _Entity.TAG_QTY;
+                    objPSCDTLMEntity.DIFF_QTY = _Entity.DIFF_QTY;
                     objPSCDTLMEntity.REFX_NO = _Entity.REFX_NO;
                     #endregion
 
