@@ -36,6 +36,7 @@ namespace Tests
             _Screen.Line(3, "IT1");
             Page page = Open("RETRIEVE:FIRST");
             Assert.Equal("PC00010001", page["PSCDTLM_PSC_DT"]);
+            Assert.Equal(new[] { "First", "Previous", "Next", "Last", "New", "Edit", "Delete", "Find" }, page.Buttons);
             page = _Screen.Post(page, "RETRIEVE:NEXT", "VIEW");
             Assert.Equal("PC00010002", page["PSCDTLM_PSC_DT"]);
             Assert.Equal(new[] { "PC00010001", "*PC00010002", "PC00010003" }, page.List);
