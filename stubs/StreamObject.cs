@@ -55,6 +55,8 @@ namespace Dot.StreamObject
         private Boolean _Writeable;
         // The values of the statements that ZZQLite made, by their text, for the QueryRows that runs them.
         internal readonly Dictionary<String, Object[]> Bound = new Dictionary<String, Object[]>();
+        // The key columns of each table read so far; the schema does not change while a context lives.
+        private readonly Dictionary<String, List<String>> _Keys = new Dictionary<String, List<String>>();
 
         /// <summary>Opens the connection string named DbName.</summary>
         public StreamContext(String DbName)
@@ -181,7 +183,13 @@ namespace Dot.StreamObject
         /// <summary>The table's primary key columns, as the database declares them.</summary>
         internal List<String> KeyColumns(String table)
         {
-            return Query("SELECT name FROM pragma_table_info(@p0) WHERE pk > 0 ORDER BY pk", table).Select(c => c.getValue("name")).ToList();
+            List<String> keys;
+            if (!_Keys.TryGetValue(table, out keys))
+            {
+                keys = Query("SELECT name FROM pragma_table_info(@p0) WHERE pk > 0 ORDER BY pk", table).Select(c => c.getValue("name")).ToList();
+                _Keys[table] = keys;
+            }
+            return keys;
         }
 
         internal List<Object[]> Select(String sql, IList<Object> values, List<String> names)
