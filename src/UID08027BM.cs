@@ -233,7 +233,7 @@ namespace Ixlelin.UserPanel
 
             QueryRows RPT_Rows = new QueryRows(Trans);
             RPT_Rows.CommandText = oZZQLite.SQLStatement;
-            RPT_Rows.Top = 10;
+            RPT_Rows.Top = objSearchSQL.Restrict;
             RPT_Rows.Open();
 
             Wxf oWxf = new Wxf();
@@ -619,6 +619,7 @@ namespace Ixlelin.UserPanel
 
             objCondition.Equals("PSC_DT", _Entity.PSC_DT);
 
+            _DataPermission.TABLE_NAME = "PSCDTLM";
             _DataPermission.UpdateCondition(objCondition);
             EntityObject objEntity2 = Trans.RetrieveEntity(objRetrieveEntity);
             if (objEntity2 != null)

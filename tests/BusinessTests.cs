@@ -39,6 +39,9 @@ namespace Tests
             Assert.Equal("PC00010002", rows.Rows.Single()["PSC_DT"]);
             Assert.Equal(new UID08027BE { PSC_DT = "PC00010002" }.PK_DATA, rows.Rows.Single()["PK_DATA"]);
             Assert.Equal(new[] { "NotAccessRight" }, Logic("NOBODY").Search(args, new UID08027BE()).Exceptions.Select(e => e.Logistic));
+            // One row more than asked shows that there are more.
+            for (int i = 4; i <= 13; i++) { _Screen.Line(i, "IT1"); }
+            Assert.Equal(12, Logic().Search(new XEventArgs { Top = 11 }, new UID08027BE()).Wxf.Rows.Count());
         }
 
         [Fact]
@@ -98,6 +101,8 @@ namespace Tests
             XEventArgs args = new XEventArgs { UDEF_CODE = "FIRST" };
             Assert.Equal("PC00010002", Logic().Retrieves(args, new UID08027BE()).PSC_DT);
             Assert.Equal(new[] { "PSC_DT DataNotFd" }, Logic().Delete(new UID08027BE { PSC_NO = "PC0001", PSC_DT = "PC00010001" }).Exceptions.Select(e => e.Name + " " + e.Logistic));
+            UID08027BE objLine = new UID08027BE { PSC_NO = "PC0001", PSC_DT = "PC00010001", WH_CODE = "W1", ITEM_NO = "IT1", TAG_QTY = 9 };
+            Assert.Equal(new[] { "PSC_DT DataNotFd" }, Logic().Update(objLine).Exceptions.Select(e => e.Name + " " + e.Logistic));
             Assert.Equal("2", _Screen.Scalar("SELECT COUNT(*) FROM PSCDTLM"));
         }
     }
