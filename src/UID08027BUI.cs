@@ -66,7 +66,7 @@ namespace Ixlelin.UserPanel
 					_XEventArgs.Data["LOOKUP_DATA"] = _UID08027BV.ZZLookup;
 					_XEventArgs.Data["LOOKUP_COLUMN_NAME"] = "PSC_DT";
 					_UID08027BV.ZZPanels["UID08027B", "lookup"] = _UID08027BV.ZZLookup;
-					_UID08027BV.ZZPanels["UID08027B", "column"] = _UID08027BV.ZZLookup;
+					_UID08027BV.ZZPanels["UID08027B", "column"] = _UID08027BV.ZZWebOption;
 				}
 			}
 			else if (cDefined_Code == "PICKUP")
@@ -241,8 +241,8 @@ namespace Ixlelin.UserPanel
 			}
 			catch (LogisticException exc)
 			{
-				// Only a LogisticException is shown to the user; any other exception is only
-				// logged.
+				// A LogisticException is shown to the user as it is; any other exception is shown
+				// by its message.
 				_UID08027BV.Exceptions.Add(exc);
 				ZZTrace.Error(ZFILE_NAME, exc);
 				try
@@ -256,6 +256,7 @@ namespace Ixlelin.UserPanel
 			}
 			catch (Exception exc)
 			{
+				_UID08027BV.Exceptions.Add(new LogisticException("UID08027B", exc.Message, ""));
 				ZZTrace.Error(ZFILE_NAME, exc);
 				try
 				{

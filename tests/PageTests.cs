@@ -93,6 +93,9 @@ namespace Tests
             page = _Screen.Get("ZZLiveBlock=LB1&UID08027A.XPSC_NO=PC0002&ZZEventArgs=RETRIEVE:ACTIVETAB");
             Assert.Equal("PC00020001", page["PSCDTLM_PSC_DT"]);
             Assert.Equal(new[] { "*PC00020001" }, page.List);
+            // A lookup by link, with no column chosen, leaves the column unchosen.
+            _Screen.Get("ZZLiveBlock=LB1&ZZEventArgs=RETRIEVE:LOOKUP&Txt_Lookup=IT1");
+            Assert.Equal("ZZLOOKUP_ANY_COLUMN", _Screen.Get("ZZLiveBlock=LB1&ZZEventArgs=RETRIEVE:ACTIVETAB").Inputs["Txt_Quick_Field"]);
         }
 
         [Fact]
@@ -128,6 +131,9 @@ namespace Tests
             Page refused = _Screen.Post(page, "ADDNEW", "VIEW", "Txt_PSCDTLM_WH_CODE=", "Txt_PSCDTLM_ITEM_NO=IT9");
             Assert.Equal(new[] { "Missing: WH_CODE ", "Not found: ITEM_NO IT9" }, refused.Messages);
             Assert.Equal("ADDNEW", refused.View);
+            _Screen.Sql("CREATE TRIGGER REFUSE BEFORE INSERT ON PSCDTLM BEGIN SELECT RAISE(ABORT, 'disk full'); END");
+            Assert.Matches("<p class=\"message\">[^<]*disk full", _Screen.Post(page, "ADDNEW", "VIEW", "Txt_PSCDTLM_ITEM_NO=IT2").Html);
+            _Screen.Sql("DROP TRIGGER REFUSE");
 
             page = _Screen.Post(page, "ADDNEW", "VIEW", "Txt_PSCDTLM_ITEM_NO=IT2", "Txt_PSCDTLM_STK_QTY=2", "Txt_PSCDTLM_TAG_QTY=5.5");
             Assert.Empty(page.Messages);
