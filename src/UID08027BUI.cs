@@ -279,7 +279,6 @@ namespace Ixlelin.UserPanel
 			// and logon id are all read from it afterwards.
 			_UID08027BV.OnInit(objHttpContext);
 			this.DbName = _UID08027BV.DbName;
-			this.DbName = _UID08027BV.DbName;
 			this.ZZEventArgs = _UID08027BV.ZZEventArgs;
 			this.ZZVIEW_STATUS_CODE = _UID08027BV.ZZVIEW_STATUS_CODE;
 			_UID08027BM.ZZLOGON_ID = _UID08027BV.ZZLOGON_ID;
