@@ -595,8 +595,8 @@ namespace Ixlelin.UserPanel
                 EntityObject objEntity = Trans.RetrieveEntity(objCriteria);
                 if (objEntity != null)
                 {
-                    PSCHDTMEntity PSCHDTMEntity = (PSCHDTMEntity)objEntity;
-                    if (PSCHDTMEntity.ODTP_STATUS == "C")
+                    PSCHDTMEntity objPSCHDTMEntity = (PSCHDTMEntity)objEntity;
+                    if (objPSCHDTMEntity.ODTP_STATUS == "C")
                     {
                         throw new LogisticException("PSC_NO", "Posted", _Entity.PSC_NO);
                     }
@@ -729,8 +729,8 @@ namespace Ixlelin.UserPanel
                 EntityObject objEntity = Trans.RetrieveEntity(objCriteria);
                 if (objEntity != null)
                 {
-                    PSCHDTMEntity PSCHDTMEntity = (PSCHDTMEntity)objEntity;
-                    if (PSCHDTMEntity.ODTP_STATUS == "C")
+                    PSCHDTMEntity objPSCHDTMEntity = (PSCHDTMEntity)objEntity;
+                    if (objPSCHDTMEntity.ODTP_STATUS == "C")
                     {
                         throw new LogisticException("PSC_NO", "Posted", _Entity.PSC_NO);
                     }

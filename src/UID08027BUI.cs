@@ -98,39 +98,39 @@ namespace Ixlelin.UserPanel
 
 			ZZTrace.Debug(ZFILE_NAME, "...123456...DATA_STATUS_CODE1 ");
 			
-			UID08027BE objUID08027BE_01 = _UID08027BM.Retrieves(_XEventArgs, objUID08027BE);
-			ZZTrace.Debug(ZFILE_NAME, "...123456...DATA_STATUS_CODE2 " + objUID08027BE_01.DATA_STATUS_CODE);
-			foreach (LogisticException exc in objUID08027BE_01.Exceptions)
+			UID08027BE objRetrievedUID08027BE = _UID08027BM.Retrieves(_XEventArgs, objUID08027BE);
+			ZZTrace.Debug(ZFILE_NAME, "...123456...DATA_STATUS_CODE2 " + objRetrievedUID08027BE.DATA_STATUS_CODE);
+			foreach (LogisticException exc in objRetrievedUID08027BE.Exceptions)
 			{
 				ZZTrace.Debug(ZFILE_NAME, "...123456...Exceptions " + exc.Name + " - " + exc.Logistic + " - " + exc.Refx);
 			}
-			ZZTrace.Debug(ZFILE_NAME, "...123456...Count " + objUID08027BE_01.Exceptions.Count);
-			ZZTrace.Debug(ZFILE_NAME, objUID08027BE_01.PSC_DT);
+			ZZTrace.Debug(ZFILE_NAME, "...123456...Count " + objRetrievedUID08027BE.Exceptions.Count);
+			ZZTrace.Debug(ZFILE_NAME, objRetrievedUID08027BE.PSC_DT);
 
 			// Both branches apply the same rule: the view takes the retrieved entity and the event
 			// status and stage only when DATA_STATUS_CODE is "Verified"; otherwise the previous
 			// entity stays on screen.
 			if (cDefined_Code == "LOOKUP")
 			{
-				if (objUID08027BE_01.DATA_STATUS_CODE == "Verified")
+				if (objRetrievedUID08027BE.DATA_STATUS_CODE == "Verified")
 				{
-					_UID08027BV.Entity = objUID08027BE_01;
+					_UID08027BV.Entity = objRetrievedUID08027BE;
 					_UID08027BV.ZZVIEW_STATUS_CODE = _UID08027BV.ZZEventStatus;
 					_UID08027BV.ZZVIEW_STAGEU_CODE = _UID08027BV.ZZEventStage;
 				}
 			}
 			else
 			{
-				if (objUID08027BE_01.DATA_STATUS_CODE == "Verified")
+				if (objRetrievedUID08027BE.DATA_STATUS_CODE == "Verified")
 				{
-					_UID08027BV.Entity = objUID08027BE_01;
+					_UID08027BV.Entity = objRetrievedUID08027BE;
 					_UID08027BV.ZZVIEW_STATUS_CODE = _UID08027BV.ZZEventStatus;
 					_UID08027BV.ZZVIEW_STAGEU_CODE = _UID08027BV.ZZEventStage;
 				}
 			}
 				// Exceptions are handed to the view even when the retrieve is not verified, so
 				// errors show while the old entity stays.
-				_UID08027BV.Exceptions = objUID08027BE_01.Exceptions;
+				_UID08027BV.Exceptions = objRetrievedUID08027BE.Exceptions;
 		}
 
 		public override void OnDefault()
