@@ -599,7 +599,7 @@ namespace Ixlelin.UserPanel
             objPSCDTLM_XUID_CODE.Caption = _Captions.Caption(UID_CODE, "lbl_XUID_CODE");
             // The screen code is always shown on the form, whatever rights the user has, because
             // it is attached outside the security check.
-            objPSCDTLM_XUID_CODE.Text = "UID08027B";
+            objPSCDTLM_XUID_CODE.Text = UID_CODE;
             oXForm.AuthObject(objPSCDTLM_XUID_CODE);
             _Captions.Caption(UID_CODE, "lbl_XUID_CODE");
             // Field dependencies are loaded after every field, user-defined ones included, has
@@ -740,7 +740,7 @@ namespace Ixlelin.UserPanel
             // later would not apply.
             _WebCellsPanel.Process();
             oWindow.WindowsStatus = _STATUS_DATA;
-            oWindow.UID_CODE = "UID08027B";
+            oWindow.UID_CODE = UID_CODE;
             oWindow.Template = "";
             oWindow.Trans = Trans;
             oWindow.Exceptions = Exceptions;
