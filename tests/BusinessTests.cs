@@ -11,7 +11,7 @@ using Xunit;
 
 namespace Tests
 {
-    /// <summary>The business calls that no page event reaches, and the rules the jobs rest on.</summary>
+    /// <summary>The business calls that no page event reaches, and the rules the page events rest on.</summary>
     public class BusinessTests
     {
         private readonly Screen _Screen = new Screen();

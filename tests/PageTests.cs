@@ -5,7 +5,7 @@ using Xunit;
 
 namespace Tests
 {
-    /// <summary>The jobs of the screen, each as a user runs it from the page.</summary>
+    /// <summary>What the screen does, each part as a user runs it from the page.</summary>
     public class PageTests
     {
         private readonly Screen _Screen = new Screen();
